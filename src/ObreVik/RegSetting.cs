@@ -11,6 +11,7 @@ using System.Security.Principal;
 using System.Windows.Threading;
 using ObreVik;
 using MicroMVVM;
+using ObreVik.Logic;
 
 namespace ObreVik
 {

@@ -3,7 +3,7 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Media;
 
-namespace ObreVik.Helpers {
+namespace ObreVik.UI_Elements {
     /// <summary>
     /// Lets a TextBlock show inline markup: &lt;b&gt;, &lt;i&gt;, &lt;u&gt;, &lt;hl&gt; for
     /// highlight, and &lt;br/&gt;. Unknown tags are kept as literal text.

@@ -147,7 +147,7 @@ namespace ObreVik.Logic
         /// </summary>
         private bool Tipps_DoesBackupExist()
         {
-            RegSettingRegistry_Obsolete regSetting = new RegSettingRegistry_Obsolete();
+            RegSettingRegistry regSetting = new RegSettingRegistry();
 
             foreach (var item in regKey_Creative)
                 if (!regSetting.DoesBackupValueExist(LOCKSCREEN_TIPPS_KEY, LOCKSCREEN_TIPPS_SUBKEY, item.ValueName))
@@ -158,7 +158,7 @@ namespace ObreVik.Logic
 
         private bool Tipps_BackupSettings()
         {
-            RegSettingRegistry_Obsolete regSetting = new RegSettingRegistry_Obsolete();
+            RegSettingRegistry regSetting = new RegSettingRegistry();
 
             // Returns false at the first value that fails to back up. Values already copied stay
             // in the backup.
@@ -174,7 +174,7 @@ namespace ObreVik.Logic
         /// </summary>
         private bool Tipps_RestoreSettings()
         {
-            RegSettingRegistry_Obsolete regSetting = new RegSettingRegistry_Obsolete();
+            RegSettingRegistry regSetting = new RegSettingRegistry();
 
             foreach (var item in regKey_Creative)
                 regSetting.RestoreValue(LOCKSCREEN_TIPPS_KEY, LOCKSCREEN_TIPPS_SUBKEY, item.ValueName);

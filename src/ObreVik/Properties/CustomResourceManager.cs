@@ -243,7 +243,7 @@ namespace ObreVik.Properties
         private void SaveResourcesAsTextFile(string filename, Dictionary<string, string> languageDictionary, bool overwriteExistingFile = false)
         {
             // skip if file already exists
-            if (!overwriteExistingFile && File.Exists(filename))
+            if (!overwriteExistingFile && System.IO.File.Exists(filename))
                 return;
 
             using (StreamWriter sw = new StreamWriter(filename))

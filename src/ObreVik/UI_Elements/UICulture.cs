@@ -4,6 +4,7 @@ using System.Windows.Markup;
 using System.Threading;
 using Microsoft.Win32;
 using ObreVik.File;
+using MelsaRa.ShutUp10.WinApp;
 
 namespace ObreVik.UI_Elements
 {

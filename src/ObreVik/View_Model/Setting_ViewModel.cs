@@ -4,7 +4,7 @@ using System.Windows;
 using System.Windows.Media;
 using MicroMVVM;
 using ObreVik.Logic;
-using SystemInfo;
+using static ObreVik.SystemInfo;
 
 namespace ObreVik.View_Model
 {
