@@ -155,9 +155,7 @@ namespace ObreVik
 
             //U004
             tempSetting = new Setting(SystemInfo.WindowsVersion.Win10_1703_Redstone2);
-            // This entry reuses the AllowTelemetry3 description resource rather than a description
-            // of its own.
-            tempSetting.Init("U004", Resources.Category_UserBehavior, Resources.Setting_UserBehavior_TailoredExperiences, Resources.Setting_UserBehavior_AllowTelemetry3_Desc);
+            tempSetting.Init("U004", Resources.Category_UserBehavior, Resources.Setting_UserBehavior_TailoredExperiences, Resources.Setting_UserBehavior_TailoredExperiences_Desc);
             tempSetting.SetRegistryKey(new Setting.RegKey(Registry.LocalMachine, @"SOFTWARE\Microsoft\Windows\CurrentVersion\Privacy", RegistryValueKind.DWord, "TailoredExperiencesWithDiagnosticDataEnabled"));
             tempSetting.SetAction(Setting.ActionType.Enable, new Setting.Action(Setting.SettingType.Neutral, Setting.CommandType.Create, 0));
             tempSetting.SetAction(Setting.ActionType.Disable, new Setting.Action(Setting.SettingType.FactoryDefault, Setting.CommandType.Delete, null));

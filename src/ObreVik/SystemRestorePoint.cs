@@ -25,20 +25,28 @@ namespace ObreVik
             if (Answered && !askAgain)
                 return true;
 
-            MessageBoxResult result = Ask();
-            if (result == MessageBoxResult.Cancel || result == MessageBoxResult.None)
+            bool? create = Ask();
+            if (create == null)
                 return false;
 
             Answered = true;
-            if (result == MessageBoxResult.Yes && !Create())
+            if (create == true && !Create())
                 ShowError();
 
             return true;
         }
 
-        private static MessageBoxResult Ask()
+        /// <summary>
+        /// True for Yes, false for No, null when the user cancels.
+        /// </summary>
+        private static bool? Ask()
         {
-            return MessageBoxEx.Show(Res.SystemRestorePoint_Msg_Create, Res.ApplicationName, MessageBoxButton.YesNoCancel, MessageBoxImage.Question);
+            MessageBoxResult result = MessageBoxEx.Show(Res.SystemRestorePoint_Msg_Create, Res.ApplicationName, MessageBoxButton.YesNoCancel, MessageBoxImage.Question);
+            if (result == MessageBoxResult.Yes)
+                return true;
+            if (result == MessageBoxResult.No)
+                return false;
+            return null;
         }
 
         private static void ShowError()

@@ -82,7 +82,7 @@ namespace ObreVik.UI_Elements
 
         public static void ChangeCurrentCultureWhileRunning(string langcode)
         {
-            if (CurrentLangCode == MapLangCodeToCulture(langcode))
+            if (CurrentLangCode == langcode)
                 return;
 
             if (MessageBoxEx.Show(Properties.Resources.App_ChangeLanguage_Msg, Properties.Resources.App_ChangeLanguage_Title, MessageBoxButton.YesNo, MessageBoxImage.Question) != MessageBoxResult.Yes)

@@ -103,6 +103,7 @@ namespace ObreVik.View_Model
 				if (Setting.HasWriteAccess && Setting.Enabled != value)
 				{
 					Setting.SetEnabled((bool)value);
+                    FontWeight = Setting.Changed || Setting.ChangedComparedToLastStart ? "Bold" : "Normal";
                     RaisePropertyChanged("Enabled");
 				}
 		    }
