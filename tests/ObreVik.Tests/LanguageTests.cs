@@ -1,4 +1,5 @@
 using System.Globalization;
+using System.IO;
 using System.Threading;
 using ObreVik.Properties;
 using Xunit;
@@ -7,13 +8,17 @@ namespace ObreVik.Tests
 {
     public class LanguageTests
     {
-        private static string GetString(string culture, string key)
+        private static string GetString(string culture, string key, bool export = false)
         {
             CultureInfo saved = Thread.CurrentThread.CurrentCulture;
             try
             {
                 Thread.CurrentThread.CurrentCulture = new CultureInfo(culture);
-                return new CustomResourceManager("ObreVik.Properties.Resources", typeof(CustomResourceManager).Assembly).GetString(key);
+                CustomResourceManager manager = new CustomResourceManager("ObreVik.Properties.Resources", typeof(CustomResourceManager).Assembly);
+                string text = manager.GetString(key);
+                if (export)
+                    manager.ExportLanguage();
+                return text;
             }
             finally
             {
@@ -33,6 +38,25 @@ namespace ObreVik.Tests
         {
             Assert.Equal("Datenschutz", GetString("de-DE", "Category_Privacy"));
             Assert.StartsWith(ProductVersion.ProductName, GetString("de-DE", "MainWindow_Title"));
+        }
+
+        [Fact]
+        public void ExportLanguage_WritesTheLoadedLanguageInTheFileFormat()
+        {
+            string file = Path.Combine(Helpers.GetStartupFolder, "fr.lng");
+            System.IO.File.Delete(file);
+            try
+            {
+                GetString("fr-FR", "Category_Privacy", true);
+                string text = System.IO.File.ReadAllText(file);
+                Assert.Contains("[Category_Privacy]\nConfidentialité\n[", text);
+                Assert.Contains("[MainWindow_Title]\n#APPNAME# - ", text);
+                Assert.DoesNotContain("[ApplicationName]", text);
+            }
+            finally
+            {
+                System.IO.File.Delete(file);
+            }
         }
     }
 }
