@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Microsoft.Win32;
 using ObreVik.Logic;
 using ObreVik.View_Model;
@@ -20,12 +21,15 @@ namespace ObreVik.Tests
         }
 
         [Fact]
-        public void IsChecked_WritesTheRegistry_AndIsBoldWhileChanged()
+        public void Switching_WritesTheRegistry_UpdatesTheCheckBox_AndIsBoldWhileChanged()
         {
             Setting_ViewModel vm = Make();
             Assert.False(vm.IsChecked);
+            List<string> raised = new List<string>();
+            vm.PropertyChanged += (sender, e) => raised.Add(e.PropertyName);
 
-            vm.IsChecked = true;
+            vm.Enabled = true; // as the menu's actions do
+            Assert.Contains("IsChecked", raised);
             Assert.Equal("Deny", Read("Value"));
             Assert.True(vm.Changed);
             Assert.Equal("Bold", vm.FontWeight);

@@ -105,6 +105,7 @@ namespace ObreVik.View_Model
 					Setting.SetEnabled((bool)value);
                     FontWeight = Setting.Changed || Setting.ChangedComparedToLastStart ? "Bold" : "Normal";
                     RaisePropertyChanged("Enabled");
+                    RaisePropertyChanged("IsChecked");
 				}
 		    }
 		}

@@ -25,7 +25,7 @@ namespace MelsaRa.ShutUp10.WinApp
         public MessageBoxExDialog()
         {
             InitializeComponent();
-            if (Application.Current?.MainWindow != null && Application.Current.MainWindow != this && Application.Current.MainWindow.IsLoaded)
+            if (Application.Current?.MainWindow != null && Application.Current.MainWindow != this && Application.Current.MainWindow.IsVisible)
                 Owner = Application.Current.MainWindow;
         }
 
