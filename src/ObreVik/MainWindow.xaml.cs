@@ -5,7 +5,6 @@ using System.Windows.Controls;
 using System.Windows.Interop;
 using MelsaRa.ShutUp10.Lib.Engine.Config;
 using MelsaRa.ShutUp10.WinApp;
-using MelsaRa.ShutUp10.WinApp.WinSys;
 using ObreVik.Logic;
 using ObreVik.UI_Elements;
 using Res = ObreVik.Properties.Resources;
