@@ -361,8 +361,10 @@ namespace ObreVik
         public Dictionary<string, bool?> GetRegSettings()
         {
             Dictionary<string, bool?> values = new Dictionary<string, bool?>();
+            // With /ignoreos an ID may stand twice; the first entry is kept, as GetEnabled reads it.
             foreach (Setting_ViewModel item in this)
-                values.Add(item.ID, item.Enabled);
+                if (!values.ContainsKey(item.ID))
+                    values.Add(item.ID, item.Enabled);
             return values;
         }
 
@@ -429,8 +431,7 @@ namespace ObreVik
         /// </summary>
         public void Init()
         {
-            // Clearing first lets Init run again without adding duplicates. GetRegSettings relies
-            // on this, because Dictionary.Add throws on a repeated ID.
+            // Clearing first lets Init run again without adding duplicates.
             this.Clear();
 
             try
