@@ -548,11 +548,10 @@ namespace ObreVik
                         break;
                     case CommandType.EditOr:
                         uint orValue = Convert.ToUInt32((regValue == null) ? action.DefaultValue : regValue);
-                        // EditOr counts as enabled when OR-ing the stored value into the Enable
-                        // value leaves it unchanged, so the stored bits are a subset of the Enable
-                        // bits. For example, with Enable 0x06, a stored 0x02 gives 0x06 and is
-                        // enabled, while a stored 0x01 gives 0x07 and is disabled.
-                        if ((Convert.ToUInt32(Actions[ActionType.Enable].Value) | orValue) == Convert.ToUInt32(Actions[ActionType.Enable].Value))
+                        // EditOr counts as enabled when the stored value holds every bit of the
+                        // Enable value. For example, with Enable 0x06, a stored 0x0E gives 0x06
+                        // and is enabled, while a stored 0x02 gives 0x02 and is disabled.
+                        if ((Convert.ToUInt32(Actions[ActionType.Enable].Value) & orValue) == Convert.ToUInt32(Actions[ActionType.Enable].Value))
                         {
                             _Enabled = _OriginalEnabled = true;
                             return;

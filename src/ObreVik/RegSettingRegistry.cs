@@ -106,7 +106,8 @@ namespace ObreVik
                     items.Add(item);
                 }
 
-                OORegistry.Write(REGISTRY_HIVE, REGISTRY_KEY, registryValue, items.ToArray());
+                if (!OORegistry.Write(REGISTRY_HIVE, REGISTRY_KEY, registryValue, items.ToArray()))
+                    return false;
 
                 return true;
             }

@@ -328,7 +328,7 @@ namespace ObreVik {
 			// The value name GlobalUserDisabled inverts the meaning of the data. Writing 1 turns
 			// background apps off, which is why Enable writes 1 and Disable writes 0. This is the
 			// reverse of the 0-for-off rule used in Start_TrackProgs above.
-			T.SetRegistryKey(new Setting.RegKey(Registry.CurrentUser, @"SOFTWARE\Microsoft\Windows\CurrentVersion\BackgroundAccessApplications", RegistryValueKind.String, "GlobalUserDisabled"));
+			T.SetRegistryKey(new Setting.RegKey(Registry.CurrentUser, @"SOFTWARE\Microsoft\Windows\CurrentVersion\BackgroundAccessApplications", RegistryValueKind.DWord, "GlobalUserDisabled"));
 			T.SetAction(Setting.ActionType.Enable, new Setting.Action(Setting.SettingType.Neutral, Setting.CommandType.Edit, 1, null));
 			T.SetAction(Setting.ActionType.Disable, new Setting.Action(Setting.SettingType.FactoryDefault, Setting.CommandType.Edit, 0, null));
 			T.MinimumOOSU10Version = ProductVersion.Introduced(1, 5, 1389);

@@ -104,10 +104,8 @@ namespace ObreVik
             //L008
             tempSetting = new Setting();
             tempSetting.Init("L008", Resources.Category_Location, Resources.Setting_Privacy_Location2, Resources.Setting_Privacy_Location2_Desc);
-            // Unlike L006, this per-user SensorPermissionState is declared as a String, yet Enable
-            // passes the integer 0; the written value kind comes from this RegKey, not from the
-            // action value.
-            tempSetting.SetRegistryKey(new Setting.RegKey(Registry.CurrentUser, @"SOFTWARE\Microsoft\Windows NT\CurrentVersion\Sensor\Permissions\{BFA794E4-F964-4FDB-90F6-51056BFE4B44}", RegistryValueKind.String, "SensorPermissionState"));
+            // Like L006, this per-user SensorPermissionState is a DWORD, and Enable writes 0.
+            tempSetting.SetRegistryKey(new Setting.RegKey(Registry.CurrentUser, @"SOFTWARE\Microsoft\Windows NT\CurrentVersion\Sensor\Permissions\{BFA794E4-F964-4FDB-90F6-51056BFE4B44}", RegistryValueKind.DWord, "SensorPermissionState"));
             tempSetting.SetAction(Setting.ActionType.Enable, new Setting.Action(Setting.SettingType.Neutral, Setting.CommandType.Edit, 0));
             // The per-user permission has no default to write back, so restoring the factory state
             // removes the value.

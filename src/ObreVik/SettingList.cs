@@ -253,12 +253,11 @@ namespace ObreVik
                         itemSourceList.GroupDescriptions.Add(new PropertyGroupDescription("Category"));
                     
                     // Single throws unless exactly one column header equals the localized category
-                    // caption. DisplayIndex is then used as an index into Columns, which only
-                    // matches while no column has been reordered.
-                    int displayIndex = DataGrid.Columns.Single(c => c.Header.ToString() == Res.DataGrid_RegSetting_Category).DisplayIndex;
+                    // caption. The column itself is kept, so a reordered column is still found.
+                    DataGridColumn categoryColumn = DataGrid.Columns.Single(c => c.Header.ToString() == Res.DataGrid_RegSetting_Category);
                     // When rows are grouped by Category, the Category column would only repeat the
                     // group header, so it is hidden.
-                    DataGrid.Columns[displayIndex].Visibility = IsGroupEnabled ? Visibility.Collapsed : Visibility.Visible;
+                    categoryColumn.Visibility = IsGroupEnabled ? Visibility.Collapsed : Visibility.Visible;
                 }
             }
 

@@ -56,7 +56,18 @@ namespace ObreVik.Tests
             or.SetEnabled(true);
             Assert.Equal(0x15, Read("Or"));
             or.LoadRegistryState();
-            Assert.False(or.Enabled); // 0x10 is not part of the Enable value
+            Assert.True(or.Enabled); // the stored value holds every Enable bit, beside 0x10
+
+            // the older RegSetting loads an OR-edit the same way
+            RegSetting reg = new RegSetting();
+            reg.Init("T002", "Category", "Name", "Description");
+            reg.SetRegistryKey(new RegSetting.RegKey(Registry.CurrentUser, Key, RegistryValueKind.DWord, "Or"));
+            reg.SetAction(RegSetting.ActionType.Enable, new RegSetting.Action(RegSetting.SettingType.Neutral, RegSetting.CommandType.EditOr, 0x5));
+            reg.LoadRegistryState();
+            Assert.True(reg.Enabled);
+            OORegistry.Write(Registry.CurrentUser, Key, "Or", 0x4);
+            reg.LoadRegistryState();
+            Assert.False(reg.Enabled);
         }
 
         [Fact]

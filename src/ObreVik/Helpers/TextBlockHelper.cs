@@ -95,7 +95,7 @@ namespace ObreVik.UI_Elements {
             token = null;
             endIndex = -1;
             startIndex = value.IndexOf("<");
-            int closeTagIndex = value.IndexOf(">");
+            int closeTagIndex = value.IndexOf(">", System.Math.Max(startIndex, 0));
             if (startIndex < 0) {
                 return false;
             }
@@ -172,6 +172,7 @@ namespace ObreVik.UI_Elements {
             var textBlock = sender as TextBlock;
 
             if (textBlock != null) {
+                textBlock.Inlines.Clear();
                 textBlock.Inlines.Add(Traverse(value));
             }
         }

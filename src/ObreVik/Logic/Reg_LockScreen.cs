@@ -39,8 +39,8 @@ namespace ObreVik.Logic
                 if (ValueKind == RegistryValueKind.DWord)
                     return System.Convert.ToInt32(value) == System.Convert.ToInt32(DefaultValue);
 
-                // For other kinds, this compares object references, not contents.
-                return value == DefaultValue;
+                // For other kinds, this compares contents, so equal strings match.
+                return Equals(value, DefaultValue);
             }
 
             public RegKey_Creative(string valueName, RegistryValueKind valueKind = RegistryValueKind.String, object defaultValue = null)

@@ -236,10 +236,10 @@ namespace ObreVik.Logic
                         break;
                     case CommandType.EditOr:
                         uint orValue = System.Convert.ToUInt32(value == null ? action.DefaultValue : value);
-                        // Enabled when OR-ing the registry value adds no bits beyond the Enable
-                        // value. Example: Enable 0x5 and registry 0x4 give 0x5, so enabled.
-                        // Registry 0x2 gives 0x7, so not enabled.
-                        if ((System.Convert.ToUInt32(Actions[ActionType.Enable].Value) | orValue) == System.Convert.ToUInt32(Actions[ActionType.Enable].Value))
+                        // Enabled when the registry value holds every bit of the Enable value.
+                        // Example: Enable 0x5 and registry 0x15 give 0x5, so enabled.
+                        // Registry 0x4 gives 0x4, so not enabled.
+                        if ((System.Convert.ToUInt32(Actions[ActionType.Enable].Value) & orValue) == System.Convert.ToUInt32(Actions[ActionType.Enable].Value))
                         {
                             _OriginalEnabled = true;
                             Enabled = _OriginalEnabled;

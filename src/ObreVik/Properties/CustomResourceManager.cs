@@ -252,18 +252,17 @@ namespace ObreVik.Properties
 
                 foreach (var key in languageDictionary.Keys)
                 {
-                    // The separator is written even for skipped keys, so a stop-listed key leaves
-                    // an empty line.
-                    if (!first)
-                        sw.Write("\n");
-
+                    // Stop-listed keys are skipped together with their separator.
                     if (!stopListResourceKeys.Contains(key.ToString()))
                     {
+                        if (!first)
+                            sw.Write("\n");
+
                         string stxt = string.Format("[{0}]\n{1}", key, languageDictionary[key]);
                         sw.Write(stxt);
-                    }
 
-                    first = false;
+                        first = false;
+                    }
                 }
             }
         }

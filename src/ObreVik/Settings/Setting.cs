@@ -463,7 +463,7 @@ namespace ObreVik.Settings
                         {
                             var oldValue = Convert.ToUInt32(regData ?? action.DefaultValue);
 
-                            if ((Convert.ToUInt32(Actions[ActionType.Enable].Value) | oldValue) == Convert.ToUInt32(Actions[ActionType.Enable].Value)) { Enabled = _OriginalEnabled = true; return; }
+                            if ((Convert.ToUInt32(Actions[ActionType.Enable].Value) & oldValue) == Convert.ToUInt32(Actions[ActionType.Enable].Value)) { Enabled = _OriginalEnabled = true; return; }
                         }
                         break;
                 }

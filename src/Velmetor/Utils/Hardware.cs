@@ -19,10 +19,11 @@ namespace Velmetor.Utils
             try
             {
                 // Most Surface devices will have Base Board Product name starting with 'Surface'
-                ManagementObjectSearcher searcherBaseBoard = new ManagementObjectSearcher("Select * from Win32_BaseBoard");
                 // Runs before the manufacturer check, which treats "microsoft corporation" as
                 // virtual. A board product starting with "surface" therefore returns false first.
-                foreach (ManagementObject queryObj in searcherBaseBoard.Get())
+                using (ManagementObjectSearcher searcherBaseBoard = new ManagementObjectSearcher("Select * from Win32_BaseBoard"))
+                using (ManagementObjectCollection baseBoards = searcherBaseBoard.Get())
+                foreach (ManagementObject queryObj in baseBoards)
                 {
                     // Lower-casing makes the match case-insensitive. A missing Product throws, and
                     // that is caught below as not virtual.
@@ -32,8 +33,9 @@ namespace Velmetor.Utils
                 }
 
                 // Check for simulators
-                ManagementObjectSearcher searcher = new ManagementObjectSearcher("Select * from Win32_ComputerSystem");
-                foreach (ManagementObject queryObj in searcher.Get())
+                using (ManagementObjectSearcher searcher = new ManagementObjectSearcher("Select * from Win32_ComputerSystem"))
+                using (ManagementObjectCollection computerSystems = searcher.Get())
+                foreach (ManagementObject queryObj in computerSystems)
                 {
                     // A null Manufacturer also throws and ends the whole check as false.
                     string manufacturer = queryObj["Manufacturer"].ToString().ToLower();
@@ -72,9 +74,10 @@ namespace Velmetor.Utils
             {
                 //List all battery devices
                 ObjectQuery q = new ObjectQuery("Select * from Win32_Battery");
-                ManagementObjectSearcher searcher = new ManagementObjectSearcher(q);
                 // Any Win32_Battery instance counts. A failed query reports no battery.
-                return (searcher.Get().Count != 0);
+                using (ManagementObjectSearcher searcher = new ManagementObjectSearcher(q))
+                using (ManagementObjectCollection batteries = searcher.Get())
+                    return (batteries.Count != 0);
 
             }
             catch (Exception E)

@@ -32,9 +32,9 @@ namespace Velmetor.Utils
             var osInfo = new NativeMethods.OSVERSIONINFOEX { dwOSVersionInfoSize = Marshal.SizeOf(typeof(NativeMethods.OSVERSIONINFOEX)) };
             try
             {
-                var Wmi_OS = new System.Management.ManagementObjectSearcher(string.Format("Select * from Win32_OperatingSystem"));
-
-                foreach (var Wmi_Win in Wmi_OS.Get())
+                using (var Wmi_OS = new System.Management.ManagementObjectSearcher(string.Format("Select * from Win32_OperatingSystem")))
+                using (var Wmi_Rows = Wmi_OS.Get())
+                foreach (var Wmi_Win in Wmi_Rows)
                 {
                     var Version = new Version(Wmi_Win["Version"].ToString());
                     osInfo.dwMajorVersion = Version.Major;
@@ -54,7 +54,7 @@ namespace Velmetor.Utils
                         ? Convert.ToInt16(Wmi_Win["ServicePackMinorVersion"])
                         : Convert.ToInt16(0);
                     osInfo.wSuiteMask = Wmi_Win["SuiteMask"] != null
-                        ? Convert.ToInt16(Wmi_Win["SuiteMask"])
+                        ? unchecked((short)Convert.ToUInt32(Wmi_Win["SuiteMask"]))
                         : Convert.ToInt16(0);
                     osInfo.wProductType = Wmi_Win["ProductType"] != null
                         ? Convert.ToByte(Wmi_Win["ProductType"])
@@ -129,8 +129,9 @@ namespace Velmetor.Utils
         {
             // The value is read as a DWORD; only exactly 1 means portable, and a missing value
             // means not portable.
-            var regKey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"SYSTEM\CurrentControlSet\Control");
-            var regValue = regKey.GetValue("portableOperatingSystem");
+            object regValue;
+            using (var regKey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"SYSTEM\CurrentControlSet\Control"))
+                regValue = regKey.GetValue("portableOperatingSystem");
 
             return (regValue != null && (int) regValue == 1);
         }
@@ -143,9 +144,9 @@ namespace Velmetor.Utils
         {
             try
             {
-                var Wmi_OS = new System.Management.ManagementObjectSearcher(string.Format("Select * from Win32_OperatingSystem"));
-
-                foreach (var Wmi_Win in Wmi_OS.Get())
+                using (var Wmi_OS = new System.Management.ManagementObjectSearcher(string.Format("Select * from Win32_OperatingSystem")))
+                using (var Wmi_Rows = Wmi_OS.Get())
+                foreach (var Wmi_Win in Wmi_Rows)
                 {
                     return System.Management.ManagementDateTimeConverter.ToDateTime(Wmi_Win["LastBootUpTime"].ToString());
                 }

@@ -25,7 +25,8 @@ namespace MelsaRa.ShutUp10.WinApp
 				{
 					// A missing key or value throws here and falls back to 0, so a failed read
 					// never counts as the white theme.
-					return Convert.ToInt32(Registry.CurrentUser.OpenSubKey(REGKEY_HIGHCONTRAST).GetValue(REGVAL_THEMEID));
+					using (RegistryKey key = Registry.CurrentUser.OpenSubKey(REGKEY_HIGHCONTRAST))
+						return Convert.ToInt32(key.GetValue(REGVAL_THEMEID));
 				}
 				catch
 				{

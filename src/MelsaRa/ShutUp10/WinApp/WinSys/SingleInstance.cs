@@ -6,10 +6,10 @@ namespace MelsaRa.ShutUp10.WinApp.WinSys
 	public static class SingleInstance
 	{
 		/// <summary>
-		/// Creating with initiallyOwned true can already grant ownership, but only a successful
-		/// WaitOne below sets the flag used for release.
+		/// The mutex is created unowned, so only a successful WaitOne below takes it, once, and
+		/// the one release in DeInitialize frees it.
 		/// </summary>
-		static Mutex mutex = new Mutex(true, "{5171BDA4-CB47-4ECB-9309-73268D5A429F}");
+		static Mutex mutex = new Mutex(false, "{5171BDA4-CB47-4ECB-9309-73268D5A429F}");
 		static bool DoesThisAppOwnTheMutex = false; // it has to be stored since OwnMutex can be called repeatedly by two instances of shutup10 running in parallel; when shutup10 closes it checks and releases the mutex if it owns it 
 
 		public static void DeInitialize()
