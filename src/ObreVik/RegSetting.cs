@@ -292,7 +292,7 @@ namespace ObreVik
         {
             get
             {
-                if (CustomeEnabledFunction != null) return CustomeEnabledFunction();
+                if (CustomEnabledFunction != null) return CustomEnabledFunction();
                 // A custom function overrides this rule. Otherwise, keys under LocalMachine need
                 // administrator rights.
                 return (RegistryKey.Key != Registry.LocalMachine) || Helpers.IsAdministrator;
@@ -450,7 +450,7 @@ namespace ObreVik
             this.MaximumWindowsVersion = maximum;
         }
 
-        public Func<bool> CustomeEnabledFunction = null;
+        public Func<bool> CustomEnabledFunction = null;
 
         public void Init(string id, string category, string name, string description)
         {

@@ -8,7 +8,7 @@ using O = ObreVik.Logic.Setting;
 using RK = ObreVik.Logic.Setting.RegKey;
 using A = ObreVik.Logic.Setting.Action;
 using AC = ObreVik.Logic.Setting.ActionType;
-using AA = ObreVik.Logic.Setting.CommandType;
+using CT = ObreVik.Logic.Setting.CommandType;
 using ST = ObreVik.Logic.Setting.SettingType;
 using V = ObreVik.ProductVersion;
 
@@ -26,8 +26,8 @@ namespace ObreVik
             O o = new O(minimum, WindowsVersion.Undefined);
             o.Init(id, category, name, description);
             o.SetRegistryKey(new RK(key, subKey, RegistryValueKind.DWord, valueName));
-            o.SetAction(AC.Enable, new A(ST.Neutral, AA.Edit, value));
-            o.SetAction(AC.Disable, factoryValue.HasValue ? new A(ST.FactoryDefault, AA.Edit, factoryValue.Value) : new A(ST.FactoryDefault, AA.Delete));
+            o.SetAction(AC.Enable, new A(ST.Neutral, CT.Edit, value));
+            o.SetAction(AC.Disable, factoryValue.HasValue ? new A(ST.FactoryDefault, CT.Edit, factoryValue.Value) : new A(ST.FactoryDefault, CT.Delete));
             o.MinimumOOSU10Version = V.FirstVersion;
             o.Recommendation = recommendation;
             AddItem(o);
@@ -64,11 +64,11 @@ namespace ObreVik
             O o = new O(WindowsVersion.Win8, WindowsVersion.Undefined);
             o.Init("Y001", c, Res.Setting_Sync_Enabled, Res.Setting_Sync_Enabled_Desc);
             o.SetRegistryKey(new RK(Registry.LocalMachine, @"SOFTWARE\Policies\Microsoft\Windows\SettingSync", RegistryValueKind.DWord, "DisableSettingSync"));
-            o.SetAction(AC.Enable, new A(ST.Neutral, AA.Edit, 2));
-            o.SetAction(AC.Disable, new A(ST.FactoryDefault, AA.Delete));
+            o.SetAction(AC.Enable, new A(ST.Neutral, CT.Edit, 2));
+            o.SetAction(AC.Disable, new A(ST.FactoryDefault, CT.Delete));
             o.SetAdditionalRegistryKeysAndActions(new RK(Registry.LocalMachine, @"SOFTWARE\Policies\Microsoft\Windows\SettingSync", RegistryValueKind.DWord, "DisableSettingSyncUserOverride"),
-                new A(ST.Neutral, AA.Edit, 1),
-                new A(ST.FactoryDefault, AA.Delete));
+                new A(ST.Neutral, CT.Edit, 1),
+                new A(ST.FactoryDefault, CT.Delete));
             o.MinimumOOSU10Version = V.FirstVersion;
             o.Recommendation = RecommendationType.limited;
             AddItem(o);
@@ -111,8 +111,8 @@ namespace ObreVik
             O o = new O(WindowsVersion.Win8, WindowsVersion.Undefined);
             o.Init("D001", c, Res.Setting_WindowsDefender, Res.Setting_WindowsDefender_Desc);
             o.SetRegistryKey(new RK(Registry.LocalMachine, DEFENDER, RegistryValueKind.DWord, "DisableAntiSpyware"));
-            o.SetAction(AC.Enable, new A(ST.Neutral, AA.Edit, 1));
-            o.SetAction(AC.Disable, new A(ST.FactoryDefault, AA.Delete));
+            o.SetAction(AC.Enable, new A(ST.Neutral, CT.Edit, 1));
+            o.SetAction(AC.Disable, new A(ST.FactoryDefault, CT.Delete));
             o.MinimumOOSU10Version = V.FirstVersion;
             o.Recommendation = RecommendationType.critical;
             o.RequiresSystemReboot = true;

@@ -16,7 +16,7 @@ using O = ObreVik.Logic.Setting;
 using RK = ObreVik.Logic.Setting.RegKey;
 using A = ObreVik.Logic.Setting.Action;
 using AC = ObreVik.Logic.Setting.ActionType;
-using AA = ObreVik.Logic.Setting.CommandType;
+using CT = ObreVik.Logic.Setting.CommandType;
 using ST = ObreVik.Logic.Setting.SettingType;
 using V = ObreVik.ProductVersion;
 
@@ -473,8 +473,8 @@ namespace ObreVik
             o.SetRegistryKey(new RK(Registry.LocalMachine, @"SOFTWARE\Policies\Microsoft\Windows\CredUI", RegistryValueKind.DWord, "DisablePasswordReveal"));
             // Enable writes the value, and Disable deletes it. Deleting restores the factory
             // default, because the value is absent by default.
-            o.SetAction(AC.Enable, new A(ST.Neutral, AA.Edit, 1));
-            o.SetAction(AC.Disable, new A(ST.FactoryDefault, AA.Delete));
+            o.SetAction(AC.Enable, new A(ST.Neutral, CT.Edit, 1));
+            o.SetAction(AC.Disable, new A(ST.FactoryDefault, CT.Delete));
             o.MinimumOOSU10Version = V.FirstVersion;
             AddItem(o);
 
@@ -482,8 +482,8 @@ namespace ObreVik
             o = new O(WindowsVersion.Undefined, WindowsVersion.Undefined);
             o.Init("S002", Res.Category_Security, Res.Setting_DisableUAR, Res.Setting_DisableUAR_Desc);
             o.SetRegistryKey(new RK(Registry.LocalMachine, @"SOFTWARE\Policies\Microsoft\Windows\AppCompat", RegistryValueKind.DWord, "DisableUAR"));
-            o.SetAction(AC.Enable, new A(ST.Neutral, AA.Edit, 1));
-            o.SetAction(AC.Disable, new A(ST.FactoryDefault, AA.Delete));
+            o.SetAction(AC.Enable, new A(ST.Neutral, CT.Edit, 1));
+            o.SetAction(AC.Disable, new A(ST.FactoryDefault, CT.Delete));
             o.MinimumOOSU10Version = V.FirstVersion;
             AddItem(o);
 
@@ -493,8 +493,8 @@ namespace ObreVik
             o.SetRegistryKey(new RK(Registry.LocalMachine, @"SYSTEM\CurrentControlSet\Services\DiagTrack", RegistryValueKind.DWord, "Start"));
             // Enable and Disable both write the service's Start value, so the key is never
             // removed. The Disable value is the one marked as the factory default.
-            o.SetAction(AC.Enable, new A(ST.Neutral, AA.Edit, 4));
-            o.SetAction(AC.Disable, new A(ST.FactoryDefault, AA.Edit, 2));
+            o.SetAction(AC.Enable, new A(ST.Neutral, CT.Edit, 4));
+            o.SetAction(AC.Disable, new A(ST.FactoryDefault, CT.Edit, 2));
             o.MinimumOOSU10Version = V.FirstVersion + V.Patched(1, 0, 1342);
             // The new Start value of a service is read only at boot, so the change does not fully
             // take effect until the system restarts.
@@ -505,8 +505,8 @@ namespace ObreVik
             o = new O(WindowsVersion.Undefined, WindowsVersion.Undefined);
             o.Init("S004", Res.Category_Security, Res.Setting_DisableTelemetry2, Res.Setting_DisableTelemetry2_Desc);
             o.SetRegistryKey(new RK(Registry.LocalMachine, @"SYSTEM\CurrentControlSet\Services\dmwappushservice", RegistryValueKind.DWord, "Start"));
-            o.SetAction(AC.Enable, new A(ST.Neutral, AA.Edit, 4));
-            o.SetAction(AC.Disable, new A(ST.FactoryDefault, AA.Edit, 3));
+            o.SetAction(AC.Enable, new A(ST.Neutral, CT.Edit, 4));
+            o.SetAction(AC.Disable, new A(ST.FactoryDefault, CT.Edit, 3));
             // Version values are combined with +, which records when a setting was introduced and
             // each release where it was patched.
             o.MinimumOOSU10Version = V.FirstVersion + V.Patched(1, 0, 1341) + V.Patched(1, 0, 1342);
@@ -517,8 +517,8 @@ namespace ObreVik
             o = new O(WindowsVersion.Undefined, WindowsVersion.Undefined);
             o.Init("S005", Res.Category_Security, Res.Setting_DisableTelemetry3, Res.Setting_DisableTelemetry3_Desc);
             o.SetRegistryKey(new RK(Registry.LocalMachine, @"SYSTEM\CurrentControlSet\Control\WMI\AutoLogger\AutoLogger-Diagtrack-Listener", RegistryValueKind.DWord, "Start"));
-            o.SetAction(AC.Enable, new A(ST.Neutral, AA.Edit, 0));
-            o.SetAction(AC.Disable, new A(ST.FactoryDefault, AA.Edit, 1));
+            o.SetAction(AC.Enable, new A(ST.Neutral, CT.Edit, 0));
+            o.SetAction(AC.Disable, new A(ST.FactoryDefault, CT.Edit, 1));
             o.MinimumOOSU10Version = V.FirstVersion;
             o.RequiresSystemReboot = true;
             AddItem(o);
@@ -527,8 +527,8 @@ namespace ObreVik
             o = new O(WindowsVersion.Win10_1507_Threshold1, WindowsVersion.Win10_1511_Threshold2);
             o.Init("S015", Res.Category_Security, Res.Setting_WifiConfig, Res.Setting_WifiConfig_Desc);
             o.SetRegistryKey(new RK(Registry.LocalMachine, @"SOFTWARE\Microsoft\WcmSvc\wifinetworkmanager\config", RegistryValueKind.DWord, "AutoConnectAllowedOEM"));
-            o.SetAction(AC.Enable, new A(ST.Neutral, AA.Edit, 0));
-            o.SetAction(AC.Disable, new A(ST.FactoryDefault, AA.Delete));
+            o.SetAction(AC.Enable, new A(ST.Neutral, CT.Edit, 0));
+            o.SetAction(AC.Disable, new A(ST.FactoryDefault, CT.Delete));
             o.MinimumOOSU10Version = V.Introduced(1, 3, 1355);
             AddItem(o);
 
@@ -544,8 +544,8 @@ namespace ObreVik
                 // S006 and S007 use the same key and value name and differ only in the first
                 // EditAnd operand. Both write FeatureStates, so each one's enabled state depends
                 // on the other's.
-                o.SetAction(AC.Enable, new A(ST.Neutral, AA.EditAnd, 65534, 828));
-                o.SetAction(AC.Disable, new A(ST.FactoryDefault, AA.Delete));
+                o.SetAction(AC.Enable, new A(ST.Neutral, CT.EditAnd, 65534, 828));
+                o.SetAction(AC.Disable, new A(ST.FactoryDefault, CT.Delete));
                 o.MinimumOOSU10Version = V.Introduced(1, 0, 1344) + V.Patched(1, 4, 1387);
                 o.IsUserDependent = true;
                 AddItem(o);
@@ -554,8 +554,8 @@ namespace ObreVik
                 o = new O(WindowsVersion.Undefined, WindowsVersion.Win10_1511_Threshold2);
                 o.Init("S007", Res.Category_Security, Res.Setting_WifiSense2, Res.Setting_WifiSense2_Desc);
                 o.SetRegistryKey(new RK(Registry.LocalMachine, @"SOFTWARE\Microsoft\WcmSvc\wifinetworkmanager\features\" + UserSID, RegistryValueKind.DWord, "FeatureStates"));
-                o.SetAction(AC.Enable, new A(ST.Neutral, AA.EditAnd, 65471, 828));
-                o.SetAction(AC.Disable, new A(ST.FactoryDefault, AA.Delete));
+                o.SetAction(AC.Enable, new A(ST.Neutral, CT.EditAnd, 65471, 828));
+                o.SetAction(AC.Disable, new A(ST.FactoryDefault, CT.Delete));
                 o.MinimumOOSU10Version = V.Introduced(1, 0, 1344) + V.Patched(1, 4, 1387);
                 o.IsUserDependent = true;
                 AddItem(o);
@@ -565,8 +565,8 @@ namespace ObreVik
             o = new O(WindowsVersion.Undefined, WindowsVersion.Undefined);
             o.Init("S008", Res.Category_Security, Res.Setting_WMDRM, Res.Setting_WMDRM_Desc);
             o.SetRegistryKey(new RK(Registry.LocalMachine, @"SOFTWARE\Policies\Microsoft\WMDRM", RegistryValueKind.DWord, "DisableOnline"));
-            o.SetAction(AC.Enable, new A(ST.Neutral, AA.Edit, 1));
-            o.SetAction(AC.Disable, new A(ST.FactoryDefault, AA.Delete));
+            o.SetAction(AC.Enable, new A(ST.Neutral, CT.Edit, 1));
+            o.SetAction(AC.Disable, new A(ST.FactoryDefault, CT.Delete));
             o.MinimumOOSU10Version = V.FirstVersion;
             // Without an explicit Recommendation the default level applies. These three are set to
             // limited, so recommendation-based apply or reset acts on them only when that level is
@@ -580,8 +580,8 @@ namespace ObreVik
             // A String value, so Enable and Disable write text instead of a number, and neither
             // action deletes the value.
             o.SetRegistryKey(new RK(Registry.CurrentUser, @"SOFTWARE\Microsoft\Windows\CurrentVersion\DeviceAccess\Global\{A8804298-2D5F-42E3-9531-9C8C39EB29CE}", RegistryValueKind.String, "Value"));
-            o.SetAction(AC.Enable, new A(ST.Neutral, AA.Edit, "Deny"));
-            o.SetAction(AC.Disable, new A(ST.FactoryDefault, AA.Edit, "Allow"));
+            o.SetAction(AC.Enable, new A(ST.Neutral, CT.Edit, "Deny"));
+            o.SetAction(AC.Disable, new A(ST.FactoryDefault, CT.Edit, "Allow"));
             o.MinimumOOSU10Version = V.FirstVersion;
             o.Recommendation = RecommendationType.limited;
             AddItem(o);
@@ -590,8 +590,8 @@ namespace ObreVik
             o = new O(WindowsVersion.Undefined, WindowsVersion.Undefined);
             o.Init("S010", Res.Category_Security, Res.Setting_AppPrivacy_OtherDevices, Res.Setting_AppPrivacy_OtherDevices_Desc);
             o.SetRegistryKey(new RK(Registry.CurrentUser, @"SOFTWARE\Microsoft\Windows\CurrentVersion\DeviceAccess\Global\LooselyCoupled", RegistryValueKind.String, "Value"));
-            o.SetAction(AC.Enable, new A(ST.Neutral, AA.Edit, "Deny"));
-            o.SetAction(AC.Disable, new A(ST.FactoryDefault, AA.Edit, "Allow"));
+            o.SetAction(AC.Enable, new A(ST.Neutral, CT.Edit, "Deny"));
+            o.SetAction(AC.Disable, new A(ST.FactoryDefault, CT.Edit, "Allow"));
             o.MinimumOOSU10Version = V.FirstVersion;
             o.Recommendation = RecommendationType.limited;
             AddItem(o);

@@ -242,7 +242,7 @@ namespace ObreVik.Settings
         /// <summary>
         /// A custom function that indicates whether the setting can be applied in its current state. Might be null.
         /// </summary>
-        public Func<bool> CustomeEnabledFunction { get; set; }
+        public Func<bool> CustomEnabledFunction { get; set; }
         /// <summary>
         /// True in case the could be applied in its current state.
         /// </summary>
@@ -251,7 +251,7 @@ namespace ObreVik.Settings
             get
             {
                 // When set, the custom function alone decides, and the hive check is skipped.
-                if (CustomeEnabledFunction != null) return CustomeEnabledFunction();
+                if (CustomEnabledFunction != null) return CustomEnabledFunction();
                 // Settings in HKEY_LOCAL_MACHINE need administrator rights; other hives are always
                 // active. SetRegistryKey must have been called before this is read.
                 return (RegistryKey.Key != Registry.LocalMachine || Helpers.IsAdministrator);

@@ -12,9 +12,9 @@ namespace ObreVik.UI_Elements
     {
         //Klasse, um Aufgabe 'betriebssystemabängige Sprache' permanent setzen zu können.
 
-	    private static string INI_KEY = "O&O ShutUp10\\1.4";
+	    private static string INI_SECTION = "O&O ShutUp10\\1.4";
 
-        private const string REGISTRY_VALUE_CULTURE = "Culture"; //Key, unter dem die ausgewählte Sprache in der INI-Datei geschrieben wird.
+        private const string INI_KEY_CULTURE = "Culture"; //Key, unter dem die ausgewählte Sprache in der INI-Datei geschrieben wird.
 
         public static string CurrentLangCode { get; set; }
 
@@ -49,12 +49,12 @@ namespace ObreVik.UI_Elements
 
         public static string ReadLangCodeFromConfig()
         {
-            return IniFile.Read(INI_KEY, REGISTRY_VALUE_CULTURE);
+            return IniFile.Read(INI_SECTION, INI_KEY_CULTURE);
         }
 
         public static bool WriteLangCodeToConfig(string culture)
         {
-            return IniFile.Write(INI_KEY, REGISTRY_VALUE_CULTURE, culture);
+            return IniFile.Write(INI_SECTION, INI_KEY_CULTURE, culture);
 
         }
 
