@@ -32,8 +32,7 @@ namespace ObreVik
         public bool BackupValue(RegistryKey rk, string subKeyName, string valueName)
         {
             var value = OORegistry.Read(rk, subKeyName, valueName);
-            var result = OORegistry.Write(REGISTRY_HIVE, REGISTRY_BACKUP_KEY + subKeyName, valueName, value);
-            return result;
+            return OORegistry.Write(REGISTRY_HIVE, REGISTRY_BACKUP_KEY + subKeyName, valueName, value);
         }
 
         public bool RestoreValue(RegistryKey rk, string subKeyName, string valueName)
@@ -45,9 +44,7 @@ namespace ObreVik
             }
 
             var value = OORegistry.Read(REGISTRY_HIVE, REGISTRY_BACKUP_KEY + subKeyName, valueName);
-            var result = OORegistry.Write(rk, subKeyName, valueName, value);
-
-            return result;
+            return OORegistry.Write(rk, subKeyName, valueName, value);
         }
 
         public bool DoesBackupValueExist(RegistryKey rk, string subKeyName, string valueName)

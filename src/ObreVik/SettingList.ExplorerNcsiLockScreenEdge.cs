@@ -12,67 +12,67 @@ namespace ObreVik
         private void Add_WindowsExplorer()
         {
 
-            Logic.Setting s001 = new Logic.Setting(SystemInfo.WindowsVersion.Win10_1507_Threshold1);
-            s001.Init("M006", Properties.Resources.Category_WindowsExplorer, Properties.Resources.Setting_SystemPaneSuggestionsEnabled, Properties.Resources.Setting_SystemPaneSuggestionsEnabled_Desc);
-            s001.SetRegistryKey(new Logic.Setting.RegKey(Microsoft.Win32.Registry.CurrentUser, @"SOFTWARE\Microsoft\Windows\CurrentVersion\ContentDeliveryManager", Microsoft.Win32.RegistryValueKind.DWord, "SystemPaneSuggestionsEnabled"));
+            Logic.Setting settingM006 = new Logic.Setting(SystemInfo.WindowsVersion.Win10_1507_Threshold1);
+            settingM006.Init("M006", Properties.Resources.Category_WindowsExplorer, Properties.Resources.Setting_SystemPaneSuggestionsEnabled, Properties.Resources.Setting_SystemPaneSuggestionsEnabled_Desc);
+            settingM006.SetRegistryKey(new Logic.Setting.RegKey(Microsoft.Win32.Registry.CurrentUser, @"SOFTWARE\Microsoft\Windows\CurrentVersion\ContentDeliveryManager", Microsoft.Win32.RegistryValueKind.DWord, "SystemPaneSuggestionsEnabled"));
             // The pattern for most entries: Enable writes the privacy value, and Disable, tagged
             // FactoryDefault, writes back the value Windows uses by default.
-            s001.SetAction(Logic.Setting.ActionType.Enable, new Logic.Setting.Action(Logic.Setting.SettingType.Neutral, Logic.Setting.CommandType.Edit, 0));
-            s001.SetAction(Logic.Setting.ActionType.Disable, new Logic.Setting.Action(Logic.Setting.SettingType.FactoryDefault, Logic.Setting.CommandType.Edit, 1));
-            s001.MinimumOOSU10Version = ProductVersion.Introduced(1, 4, 1386);
+            settingM006.SetAction(Logic.Setting.ActionType.Enable, new Logic.Setting.Action(Logic.Setting.SettingType.Neutral, Logic.Setting.CommandType.Edit, 0));
+            settingM006.SetAction(Logic.Setting.ActionType.Disable, new Logic.Setting.Action(Logic.Setting.SettingType.FactoryDefault, Logic.Setting.CommandType.Edit, 1));
+            settingM006.MinimumOOSU10Version = ProductVersion.Introduced(1, 4, 1386);
             // The order of AddItem calls sets the order of items in the list, which follows
             // declaration order here and not the setting IDs.
-            AddItem(s001);
+            AddItem(settingM006);
 
-            Logic.Setting s002b = new Logic.Setting(SystemInfo.WindowsVersion.Win10_1507_Threshold1);
-            s002b.Init("M011", Properties.Resources.Category_WindowsExplorer, Properties.Resources.Setting_Start_TrackDocs, Properties.Resources.Setting_Start_TrackDocs_Desc);
-            s002b.SetRegistryKey(new Logic.Setting.RegKey(Microsoft.Win32.Registry.CurrentUser, @"SOFTWARE\Microsoft\Windows\CurrentVersion\Explorer\Advanced", Microsoft.Win32.RegistryValueKind.DWord, "Start_TrackDocs"));
-            s002b.SetAction(Logic.Setting.ActionType.Enable, new Logic.Setting.Action(Logic.Setting.SettingType.Neutral, Logic.Setting.CommandType.Edit, 0));
-            s002b.SetAction(Logic.Setting.ActionType.Disable, new Logic.Setting.Action(Logic.Setting.SettingType.FactoryDefault, Logic.Setting.CommandType.Edit, 1));
-            s002b.MinimumOOSU10Version = ProductVersion.Introduced(1, 6, 1391);
-            // Unlike s001 above, which keeps the default recommendation, this entry is marked
+            Logic.Setting settingM011 = new Logic.Setting(SystemInfo.WindowsVersion.Win10_1507_Threshold1);
+            settingM011.Init("M011", Properties.Resources.Category_WindowsExplorer, Properties.Resources.Setting_Start_TrackDocs, Properties.Resources.Setting_Start_TrackDocs_Desc);
+            settingM011.SetRegistryKey(new Logic.Setting.RegKey(Microsoft.Win32.Registry.CurrentUser, @"SOFTWARE\Microsoft\Windows\CurrentVersion\Explorer\Advanced", Microsoft.Win32.RegistryValueKind.DWord, "Start_TrackDocs"));
+            settingM011.SetAction(Logic.Setting.ActionType.Enable, new Logic.Setting.Action(Logic.Setting.SettingType.Neutral, Logic.Setting.CommandType.Edit, 0));
+            settingM011.SetAction(Logic.Setting.ActionType.Disable, new Logic.Setting.Action(Logic.Setting.SettingType.FactoryDefault, Logic.Setting.CommandType.Edit, 1));
+            settingM011.MinimumOOSU10Version = ProductVersion.Introduced(1, 6, 1391);
+            // Unlike settingM006 above, which keeps the default recommendation, this entry is marked
             // limited.
-            s002b.Recommendation = Logic.RecommendationType.limited;
-            AddItem(s002b);
+            settingM011.Recommendation = Logic.RecommendationType.limited;
+            AddItem(settingM011);
 
-            Logic.Setting s002v3 = new Logic.Setting(SystemInfo.WindowsVersion.Win10_1507_Threshold1);
-            s002v3.Init("M010", Properties.Resources.Category_WindowsExplorer, Properties.Resources.Setting_ShowSyncProviderNotifications, Properties.Resources.Setting_ShowSyncProviderNotifications_Desc);
-            s002v3.SetRegistryKey(new Logic.Setting.RegKey(Microsoft.Win32.Registry.CurrentUser, @"SOFTWARE\Microsoft\Windows\CurrentVersion\Explorer\Advanced", Microsoft.Win32.RegistryValueKind.DWord, "ShowSyncProviderNotifications"));
-            s002v3.SetAction(Logic.Setting.ActionType.Enable, new Logic.Setting.Action(Logic.Setting.SettingType.Neutral, Logic.Setting.CommandType.Edit, 0));
-            s002v3.SetAction(Logic.Setting.ActionType.Disable, new Logic.Setting.Action(Logic.Setting.SettingType.FactoryDefault, Logic.Setting.CommandType.Edit, 1));
-            s002v3.MinimumOOSU10Version = ProductVersion.Introduced(1, 6, 1391);
-            s002v3.Recommendation = Logic.RecommendationType.limited;
-            AddItem(s002v3);
+            Logic.Setting settingM010 = new Logic.Setting(SystemInfo.WindowsVersion.Win10_1507_Threshold1);
+            settingM010.Init("M010", Properties.Resources.Category_WindowsExplorer, Properties.Resources.Setting_ShowSyncProviderNotifications, Properties.Resources.Setting_ShowSyncProviderNotifications_Desc);
+            settingM010.SetRegistryKey(new Logic.Setting.RegKey(Microsoft.Win32.Registry.CurrentUser, @"SOFTWARE\Microsoft\Windows\CurrentVersion\Explorer\Advanced", Microsoft.Win32.RegistryValueKind.DWord, "ShowSyncProviderNotifications"));
+            settingM010.SetAction(Logic.Setting.ActionType.Enable, new Logic.Setting.Action(Logic.Setting.SettingType.Neutral, Logic.Setting.CommandType.Edit, 0));
+            settingM010.SetAction(Logic.Setting.ActionType.Disable, new Logic.Setting.Action(Logic.Setting.SettingType.FactoryDefault, Logic.Setting.CommandType.Edit, 1));
+            settingM010.MinimumOOSU10Version = ProductVersion.Introduced(1, 6, 1391);
+            settingM010.Recommendation = Logic.RecommendationType.limited;
+            AddItem(settingM010);
 
             // Added only from the 1709 release on.
-            Logic.Setting s002 = new Logic.Setting(SystemInfo.WindowsVersion.Win10_1709_Redstone3);
-            s002.Init("O003", Properties.Resources.Category_WindowsExplorer, Properties.Resources.Setting_PreventNetworkTrafficPreUserSignIn, Properties.Resources.Setting_PreventNetworkTrafficPreUserSignIn_Desc);
+            Logic.Setting settingO003 = new Logic.Setting(SystemInfo.WindowsVersion.Win10_1709_Redstone3);
+            settingO003.Init("O003", Properties.Resources.Category_WindowsExplorer, Properties.Resources.Setting_PreventNetworkTrafficPreUserSignIn, Properties.Resources.Setting_PreventNetworkTrafficPreUserSignIn_Desc);
             // Written under LocalMachine, unlike the CurrentUser entries above, so the change
             // applies to the whole machine and not one user.
-            s002.SetRegistryKey(new Logic.Setting.RegKey(Microsoft.Win32.Registry.LocalMachine, @"SOFTWARE\Microsoft\OneDrive", Microsoft.Win32.RegistryValueKind.DWord, "PreventNetworkTrafficPreUserSignIn"));
+            settingO003.SetRegistryKey(new Logic.Setting.RegKey(Microsoft.Win32.Registry.LocalMachine, @"SOFTWARE\Microsoft\OneDrive", Microsoft.Win32.RegistryValueKind.DWord, "PreventNetworkTrafficPreUserSignIn"));
             // Here enabling writes 1 and restoring writes 0, the reverse of the explorer entries
             // above, because this value prevents traffic when set.
-            s002.SetAction(Logic.Setting.ActionType.Enable, new Logic.Setting.Action(Logic.Setting.SettingType.Neutral, Logic.Setting.CommandType.Edit, 1));
-            s002.SetAction(Logic.Setting.ActionType.Disable, new Logic.Setting.Action(Logic.Setting.SettingType.FactoryDefault, Logic.Setting.CommandType.Edit, 0));
-            s002.MinimumOOSU10Version = ProductVersion.Introduced(1, 6, 1394);
-            s002.Recommendation = Logic.RecommendationType.limited;
-            AddItem(s002);
+            settingO003.SetAction(Logic.Setting.ActionType.Enable, new Logic.Setting.Action(Logic.Setting.SettingType.Neutral, Logic.Setting.CommandType.Edit, 1));
+            settingO003.SetAction(Logic.Setting.ActionType.Disable, new Logic.Setting.Action(Logic.Setting.SettingType.FactoryDefault, Logic.Setting.CommandType.Edit, 0));
+            settingO003.MinimumOOSU10Version = ProductVersion.Introduced(1, 6, 1394);
+            settingO003.Recommendation = Logic.RecommendationType.limited;
+            AddItem(settingO003);
 
 
             // Built with WindowsVersion.Undefined instead of a named release, unlike every other
             // setting in this file.
-            Logic.Setting s001b = new Logic.Setting(SystemInfo.WindowsVersion.Undefined);
-            s001b.Init("O001", Properties.Resources.Category_WindowsExplorer, Properties.Resources.Setting_DisableOneDrive, Properties.Resources.Setting_DisableOneDrive_Desc);
-            s001b.SetRegistryKey(new Logic.Setting.RegKey(Microsoft.Win32.Registry.LocalMachine, @"SOFTWARE\Policies\Microsoft\Windows\OneDrive", Microsoft.Win32.RegistryValueKind.DWord, "DisableFileSyncNGSC"));
-            s001b.SetAction(Logic.Setting.ActionType.Enable, new Logic.Setting.Action(Logic.Setting.SettingType.Neutral, Logic.Setting.CommandType.Edit, 1));
+            Logic.Setting settingO001 = new Logic.Setting(SystemInfo.WindowsVersion.Undefined);
+            settingO001.Init("O001", Properties.Resources.Category_WindowsExplorer, Properties.Resources.Setting_DisableOneDrive, Properties.Resources.Setting_DisableOneDrive_Desc);
+            settingO001.SetRegistryKey(new Logic.Setting.RegKey(Microsoft.Win32.Registry.LocalMachine, @"SOFTWARE\Policies\Microsoft\Windows\OneDrive", Microsoft.Win32.RegistryValueKind.DWord, "DisableFileSyncNGSC"));
+            settingO001.SetAction(Logic.Setting.ActionType.Enable, new Logic.Setting.Action(Logic.Setting.SettingType.Neutral, Logic.Setting.CommandType.Edit, 1));
             // Here the restore step deletes the policy value rather than writing 0, so turning the
             // setting off leaves the key without this value.
-            s001b.SetAction(Logic.Setting.ActionType.Disable, new Logic.Setting.Action(Logic.Setting.SettingType.FactoryDefault, Logic.Setting.CommandType.Delete, null));
+            settingO001.SetAction(Logic.Setting.ActionType.Disable, new Logic.Setting.Action(Logic.Setting.SettingType.FactoryDefault, Logic.Setting.CommandType.Delete, null));
             // Combines the first product version with a patch at 1.3.1359, unlike the plain
             // Introduced value the other settings use.
-            s001b.MinimumOOSU10Version = ProductVersion.FirstVersion + ProductVersion.Patched(1, 3, 1359);
-            s001b.Recommendation = Logic.RecommendationType.critical;
-            AddItem(s001b);
+            settingO001.MinimumOOSU10Version = ProductVersion.FirstVersion + ProductVersion.Patched(1, 3, 1359);
+            settingO001.Recommendation = Logic.RecommendationType.critical;
+            AddItem(settingO001);
         }
 
 
@@ -119,16 +119,16 @@ namespace ObreVik
 
             // Added only from the 1607 release on, while the other lock screen entries start at
             // 1507.
-            Logic.Setting s003 = new Logic.Setting(SystemInfo.WindowsVersion.Win10_1607_Redstone1);
-            s003.Init("K005", Properties.Resources.Category_LockScreen, Properties.Resources.Setting_LockScreen_DisableToastsAboveLockScreen, Properties.Resources.Setting_LockScreen_DisableToastsAboveLockScreen_Desc);
-            s003.SetRegistryKey(new Logic.Setting.RegKey(Microsoft.Win32.Registry.CurrentUser, @"SOFTWARE\Microsoft\Windows\CurrentVersion\Notifications\Settings", Microsoft.Win32.RegistryValueKind.DWord, "NOC_GLOBAL_SETTING_ALLOW_TOASTS_ABOVE_LOCK"));
-            s003.SetAction(Logic.Setting.ActionType.Enable, new Logic.Setting.Action(Logic.Setting.SettingType.Neutral, Logic.Setting.CommandType.Edit, 0));
+            Logic.Setting s005 = new Logic.Setting(SystemInfo.WindowsVersion.Win10_1607_Redstone1);
+            s005.Init("K005", Properties.Resources.Category_LockScreen, Properties.Resources.Setting_LockScreen_DisableToastsAboveLockScreen, Properties.Resources.Setting_LockScreen_DisableToastsAboveLockScreen_Desc);
+            s005.SetRegistryKey(new Logic.Setting.RegKey(Microsoft.Win32.Registry.CurrentUser, @"SOFTWARE\Microsoft\Windows\CurrentVersion\Notifications\Settings", Microsoft.Win32.RegistryValueKind.DWord, "NOC_GLOBAL_SETTING_ALLOW_TOASTS_ABOVE_LOCK"));
+            s005.SetAction(Logic.Setting.ActionType.Enable, new Logic.Setting.Action(Logic.Setting.SettingType.Neutral, Logic.Setting.CommandType.Edit, 0));
             // Restoring deletes the value instead of writing a number, so the notification setting
             // goes back to having no explicit entry.
-            s003.SetAction(Logic.Setting.ActionType.Disable, new Logic.Setting.Action(Logic.Setting.SettingType.FactoryDefault, Logic.Setting.CommandType.Delete, null));
-            s003.MinimumOOSU10Version = ProductVersion.Introduced(1, 6, 1400);
-            s003.Recommendation = Logic.RecommendationType.recommended;
-            AddItem(s003);
+            s005.SetAction(Logic.Setting.ActionType.Disable, new Logic.Setting.Action(Logic.Setting.SettingType.FactoryDefault, Logic.Setting.CommandType.Delete, null));
+            s005.MinimumOOSU10Version = ProductVersion.Introduced(1, 6, 1400);
+            s005.Recommendation = Logic.RecommendationType.recommended;
+            AddItem(s005);
 
         }
 
@@ -169,13 +169,13 @@ namespace ObreVik
             AddItem(s003);
 
             // Added only from the 1809 release on, later than the other Edge entries.
-            Logic.Setting s003v3 = new Logic.Setting(SystemInfo.WindowsVersion.Win10_1809_Redstone5);
-            s003v3.Init("E008", Properties.Resources.Category_Edge, Properties.Resources.Setting_Edge_DisableCortanaInEdge, Properties.Resources.Setting_Edge_DisableCortanaInEdge_Desc);
-            s003v3.SetRegistryKey(new Logic.Setting.RegKey(Microsoft.Win32.Registry.CurrentUser, @"SOFTWARE\Classes\Local Settings\Software\Microsoft\Windows\CurrentVersion\AppContainer\Storage\microsoft.microsoftedge_8wekyb3d8bbwe\MicrosoftEdge\ServiceUI", Microsoft.Win32.RegistryValueKind.DWord, "EnableCortana"));
-            s003v3.SetAction(Logic.Setting.ActionType.Enable, new Logic.Setting.Action(Logic.Setting.SettingType.Neutral, Logic.Setting.CommandType.Edit, 0));
-            s003v3.SetAction(Logic.Setting.ActionType.Disable, new Logic.Setting.Action(Logic.Setting.SettingType.FactoryDefault, Logic.Setting.CommandType.Delete, null));
-            s003v3.MinimumOOSU10Version = ProductVersion.Introduced(1, 6, 1400);
-            AddItem(s003v3);
+            Logic.Setting s008 = new Logic.Setting(SystemInfo.WindowsVersion.Win10_1809_Redstone5);
+            s008.Init("E008", Properties.Resources.Category_Edge, Properties.Resources.Setting_Edge_DisableCortanaInEdge, Properties.Resources.Setting_Edge_DisableCortanaInEdge_Desc);
+            s008.SetRegistryKey(new Logic.Setting.RegKey(Microsoft.Win32.Registry.CurrentUser, @"SOFTWARE\Classes\Local Settings\Software\Microsoft\Windows\CurrentVersion\AppContainer\Storage\microsoft.microsoftedge_8wekyb3d8bbwe\MicrosoftEdge\ServiceUI", Microsoft.Win32.RegistryValueKind.DWord, "EnableCortana"));
+            s008.SetAction(Logic.Setting.ActionType.Enable, new Logic.Setting.Action(Logic.Setting.SettingType.Neutral, Logic.Setting.CommandType.Edit, 0));
+            s008.SetAction(Logic.Setting.ActionType.Disable, new Logic.Setting.Action(Logic.Setting.SettingType.FactoryDefault, Logic.Setting.CommandType.Delete, null));
+            s008.MinimumOOSU10Version = ProductVersion.Introduced(1, 6, 1400);
+            AddItem(s008);
 
             // Added only from the 1703 release on, while most Edge entries start at 1507.
             Logic.Setting s007 = new Logic.Setting(SystemInfo.WindowsVersion.Win10_1703_Redstone2);
@@ -188,15 +188,15 @@ namespace ObreVik
             s007.MinimumOOSU10Version = ProductVersion.Introduced(1, 5, 1389);
             AddItem(s007);
 
-            Logic.Setting s008 = new Logic.Setting(SystemInfo.WindowsVersion.Win10_1507_Threshold1);
-            s008.Init("E010", Properties.Resources.Category_Edge, Properties.Resources.Setting_Edge_ShowSearchHistory, Properties.Resources.Setting_Edge_ShowSearchHistory_Desc);
+            Logic.Setting s010 = new Logic.Setting(SystemInfo.WindowsVersion.Win10_1507_Threshold1);
+            s010.Init("E010", Properties.Resources.Category_Edge, Properties.Resources.Setting_Edge_ShowSearchHistory, Properties.Resources.Setting_Edge_ShowSearchHistory_Desc);
             // The value name is empty, so this targets the key's default value under
             // ShowSearchHistory and not a named value.
-            s008.SetRegistryKey(new Logic.Setting.RegKey(Microsoft.Win32.Registry.CurrentUser, @"SOFTWARE\Classes\Local Settings\Software\Microsoft\Windows\CurrentVersion\AppContainer\Storage\microsoft.microsoftedge_8wekyb3d8bbwe\MicrosoftEdge\ServiceUI\ShowSearchHistory", Microsoft.Win32.RegistryValueKind.DWord, ""));
-            s008.SetAction(Logic.Setting.ActionType.Enable, new Logic.Setting.Action(Logic.Setting.SettingType.Neutral, Logic.Setting.CommandType.Edit, 0));
-            s008.SetAction(Logic.Setting.ActionType.Disable, new Logic.Setting.Action(Logic.Setting.SettingType.FactoryDefault, Logic.Setting.CommandType.Delete, null));
-            s008.MinimumOOSU10Version = ProductVersion.Introduced(1, 6, 1400);
-            AddItem(s008);
+            s010.SetRegistryKey(new Logic.Setting.RegKey(Microsoft.Win32.Registry.CurrentUser, @"SOFTWARE\Classes\Local Settings\Software\Microsoft\Windows\CurrentVersion\AppContainer\Storage\microsoft.microsoftedge_8wekyb3d8bbwe\MicrosoftEdge\ServiceUI\ShowSearchHistory", Microsoft.Win32.RegistryValueKind.DWord, ""));
+            s010.SetAction(Logic.Setting.ActionType.Enable, new Logic.Setting.Action(Logic.Setting.SettingType.Neutral, Logic.Setting.CommandType.Edit, 0));
+            s010.SetAction(Logic.Setting.ActionType.Disable, new Logic.Setting.Action(Logic.Setting.SettingType.FactoryDefault, Logic.Setting.CommandType.Delete, null));
+            s010.MinimumOOSU10Version = ProductVersion.Introduced(1, 6, 1400);
+            AddItem(s010);
 
             Logic.Setting s009 = new Logic.Setting(SystemInfo.WindowsVersion.Win10_1507_Threshold1);
             s009.Init("E009", Properties.Resources.Category_Edge, Properties.Resources.Setting_Edge_UseFormSuggest, Properties.Resources.Setting_Edge_UseFormSuggest_Desc);
@@ -275,8 +275,7 @@ namespace ObreVik
                 // The current registry state is read once here, before the view model is built, so
                 // the view model starts from what is on this machine at load time.
                 item.LoadRegistryState();
-                Setting_ViewModel s_vm = new Setting_ViewModel(item);
-                Add(s_vm);
+                Add(new Setting_ViewModel(item));
             }
 
             // Counted for every item, valid or not, so Count_Total can exceed Count_Added; for

@@ -55,8 +55,8 @@ namespace ObreVik.Logic
             get
             {
                 // check of there's a custom enabled function that handles the setting
-                if (CustomeEnabledFunction != null)
-                    return CustomeEnabledFunction();
+                if (CustomEnabledFunction != null)
+                    return CustomEnabledFunction();
 
                 // check if HKLM key but no admin
                 if (RegistryKey.Key == Registry.LocalMachine && !Helpers.IsAdministrator)
@@ -72,9 +72,7 @@ namespace ObreVik.Logic
         {
             get
             {
-                string text = "";
-
-                return text;
+                return "";
             }
         }
 
@@ -104,7 +102,7 @@ namespace ObreVik.Logic
         }
 
         //Custom enabled function
-        public Func<bool> CustomeEnabledFunction;
+        public Func<bool> CustomEnabledFunction;
 
         // versions
         public SystemInfo.WindowsVersion MinimumWindowsVersion { get; set; }
@@ -323,9 +321,8 @@ namespace ObreVik.Logic
                 return;
 
             // apply to additional regkey settings
-            foreach (var item in AdditionalRegistryKeysAndActions.Keys)
+            foreach (RegKey regKey in AdditionalRegistryKeysAndActions.Keys)
             {
-                RegKey regKey = item as RegKey;
                 Dictionary<ActionType, Action> actions = AdditionalRegistryKeysAndActions[regKey];
 
                 // stop at the first key that could not be applied

@@ -199,7 +199,7 @@ namespace ObreVik.Properties
                             {
                                 // The key is the element's first attribute, whatever its name.
                                 string key = el.FirstAttribute.Value;
-                                string value = el.Element("value").Value; ;
+                                string value = el.Element("value").Value;
 
                                 languageDictionary.Add(key, value);
                             }
@@ -253,13 +253,12 @@ namespace ObreVik.Properties
                 foreach (var key in languageDictionary.Keys)
                 {
                     // Stop-listed keys are skipped together with their separator.
-                    if (!stopListResourceKeys.Contains(key.ToString()))
+                    if (!stopListResourceKeys.Contains(key))
                     {
                         if (!first)
                             sw.Write("\n");
 
-                        string stxt = string.Format("[{0}]\n{1}", key, languageDictionary[key]);
-                        sw.Write(stxt);
+                        sw.Write(string.Format("[{0}]\n{1}", key, languageDictionary[key]));
 
                         first = false;
                     }

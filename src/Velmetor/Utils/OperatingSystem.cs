@@ -1,5 +1,4 @@
 using System;
-using System.Linq;
 using System.Runtime.InteropServices;
 using ObreVik;
 
@@ -32,14 +31,14 @@ namespace Velmetor.Utils
             var osInfo = new NativeMethods.OSVERSIONINFOEX { dwOSVersionInfoSize = Marshal.SizeOf(typeof(NativeMethods.OSVERSIONINFOEX)) };
             try
             {
-                using (var Wmi_OS = new System.Management.ManagementObjectSearcher(string.Format("Select * from Win32_OperatingSystem")))
+                using (var Wmi_OS = new System.Management.ManagementObjectSearcher("Select * from Win32_OperatingSystem"))
                 using (var Wmi_Rows = Wmi_OS.Get())
                 foreach (var Wmi_Win in Wmi_Rows)
                 {
-                    var Version = new Version(Wmi_Win["Version"].ToString());
-                    osInfo.dwMajorVersion = Version.Major;
-                    osInfo.dwMinorVersion = Version.Minor;
-                    osInfo.dwBuildNumber = Version.Build;
+                    var version = new Version(Wmi_Win["Version"].ToString());
+                    osInfo.dwMajorVersion = version.Major;
+                    osInfo.dwMinorVersion = version.Minor;
+                    osInfo.dwBuildNumber = version.Build;
 
                     // WMI has no platform id, so the NT platform value is set by hand.
                     osInfo.dwPlatformId = 2; //VER_PLATFORM_WIN32_NT 
@@ -95,7 +94,7 @@ namespace Velmetor.Utils
             {
                 using (var searcher = new System.Management.ManagementObjectSearcher("SELECT LastBootUpTime FROM Win32_OperatingSystem"))
                 {
-                    foreach (var mo in searcher.Get().Cast<System.Management.ManagementObject>())
+                    foreach (var mo in searcher.Get())
                     {
                         lastBootUp = System.Management.ManagementDateTimeConverter.ToDateTime(mo["LastBootUpTime"].ToString());
                         break; //We need only the first one, because there is only one Win32_OperatingSystem
@@ -144,7 +143,7 @@ namespace Velmetor.Utils
         {
             try
             {
-                using (var Wmi_OS = new System.Management.ManagementObjectSearcher(string.Format("Select * from Win32_OperatingSystem")))
+                using (var Wmi_OS = new System.Management.ManagementObjectSearcher("Select * from Win32_OperatingSystem"))
                 using (var Wmi_Rows = Wmi_OS.Get())
                 foreach (var Wmi_Win in Wmi_Rows)
                 {
